@@ -364,15 +364,17 @@ public class HomeController : MonoBehaviour {
 
 	/// <summary>
 	/// Without an error, the current login state picks the view, so a login that did not complete
-	/// shows the main menu again.
+	/// shows the main menu again. An error leaves facebook through ExitFacebook.
 	/// </summary>
 	public void AuthCallBack(IResult result)
 	{
 		if (result.Error != null)
 		{
-			//if an error occured, show it in the log
+			//if an error occured, show it in the log and leave facebook
 			
 			Debug.Log(result.Error);
+			
+			ExitFacebook();
 		}
 		else
 		{

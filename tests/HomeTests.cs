@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using Facebook.Unity;
 using UnityEngine;
 using UnityEngine.UI;
@@ -165,6 +166,12 @@ public class HomeTests : GameTest
         HomeController home = OpenHome();
         GameObject holder = Child(home.canvas, 3);
 
+        // A login that fails with an error (no network) while FBlogin has hidden the menu
+        home.menue.SetActive(false);
+        home.AuthCallBack(new FailedLogin());
+        Assert.True(home.menue.activeSelf);
+        Assert.False(holder.activeSelf);
+
         Host.Run("FBlogin");
         Assert.False(FB.IsLoggedIn);
         Assert.True(home.menue.activeSelf);
@@ -189,5 +196,12 @@ public class HomeTests : GameTest
         Assert.False(FB.IsLoggedIn);
         Assert.False(Child(home.canvas, 3).activeSelf);
         Assert.True(home.menue.activeSelf);
+    }
+
+    class FailedLogin : ILoginResult
+    {
+        public string Error { get { return "No network"; } }
+        public IDictionary<string, object> ResultDictionary { get { return null; } }
+        public string RawResult { get { return Error; } }
     }
 }
