@@ -42,9 +42,7 @@ public class LevelController : MonoBehaviour
         CreateLevelButtons(first_button);
         //Hide the last site button (on the first site)
 
-        GameObject tempObject = canvas.transform.GetChild(1).GetChild(3).gameObject;
-
-        tempObject.SetActive(false);
+        canvas.transform.GetChild(1).GetChild(3).gameObject.SetActive(false);
 
         
 
