@@ -131,12 +131,12 @@ public class LevelController : MonoBehaviour
     {
         levelList.Clear();
 
-        GameObject gameObject = canvas.transform.GetChild(1).GetChild(1).gameObject;
+        GameObject container = canvas.transform.GetChild(1).GetChild(1).gameObject;
         // Assumes exactly one page of buttons under the container; children are removed from the
         // last index down.
         for (int i = (quantityHorizontal* quantityVertical) - 1; i >= 0; i--)
         {
-            Destroy(gameObject.transform.GetChild(i).gameObject);
+            Destroy(container.transform.GetChild(i).gameObject);
         }
         //Create the another part
         first_button = (quantityHorizontal * quantityVertical) + 1;
@@ -153,11 +153,11 @@ public class LevelController : MonoBehaviour
     public void LastSide()
     {
         levelList.Clear();
-        GameObject gameObject = canvas.transform.GetChild(1).GetChild(1).gameObject;
+        GameObject container = canvas.transform.GetChild(1).GetChild(1).gameObject;
 
         for(int i=(quantityHorizontal* quantityVertical) - 1; i>=0; i--)
         {
-            Destroy(gameObject.transform.GetChild(i).gameObject);
+            Destroy(container.transform.GetChild(i).gameObject);
         }
 
         first_button = 1;
